@@ -72,7 +72,9 @@ public class GameLogic : MonoBehaviour
 
     private void MakeAccurate(List<CardId> list, Transform position)
     {
-        list = SC.SortFromMinToMax(list);
+        List<CardId> sorted = SC.SortFromMinToMax(list);
+        list.Clear();
+        list.AddRange(sorted);
         SC.SortByPlace(list, position);
     }
 
