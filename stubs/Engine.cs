@@ -222,7 +222,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Console.Error.WriteLine(e.InnerException);
+                Console.Error.WriteLine($"{e.InnerException.GetType().Name} in {behaviour.GetType().Name}.{method}: {e.InnerException.Message}");
             }
         }
     }
