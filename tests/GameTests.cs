@@ -26,7 +26,7 @@ public class GameTests
 
     static List<CardId> Cards(string names) => names.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Card).ToList();
 
-    static string Names(List<CardId> cards) => string.Join(" ", cards.Select(c => c.gameObject.name));
+    static string Names(IEnumerable<CardId> cards) => string.Join(" ", cards.Select(c => c.gameObject.name));
 
     /// <summary>Weaker cards come first: non-trumps before trumps, then higher nums before lower.</summary>
     int Strength(CardId card) => (card.cols == GL.kozyr ? 100 : 0) - card.nums;
@@ -150,7 +150,7 @@ public class GameTests
         t.Do("option");
         Assert.Empty(CFL.playerTable);
         Assert.Empty(CFL.enemyTable);
-        Assert.Equal("7C 7S 8S", string.Join(" ", Cards("7C 7S 8S").Intersect(CFL.enemyCards).Select(c => c.gameObject.name)));
+        Assert.Equal("7C 7S 8S", Names(Cards("7C 7S 8S").Intersect(CFL.enemyCards)));
         Assert.Equal(6, CFL.playerCards.Count);
         Assert.True(GL.yourTurn);
         Assert.Equal("Card beaten", t.UIS.option.text);
