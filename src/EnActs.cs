@@ -127,6 +127,9 @@ public class EnActs : MonoBehaviour
         else if (CFL.enemyCards.Count == 0)
         {
             DIA.DoneIt();
+            // Covering with its last card while the deck lasts, the enemy draws and leads.
+            if (!GL.yourTurn && CFL.enemyCards.Count > 0)
+                EnemyActs();
         }
     }
 }

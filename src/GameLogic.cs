@@ -166,7 +166,7 @@ public class GameLogic : MonoBehaviour
             }
         }
 
-        if (!yourTurn && Input.GetMouseButtonDown(0))
+        else if (!yourTurn && Input.GetMouseButtonDown(0))
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;

@@ -139,6 +139,18 @@ public class GameTests
         Assert.Empty(CFL.enemyCards);
         Assert.False(GL.yourTurn);
         Assert.Equal("AS", Names(CFL.enemyTable));
+
+        // Covering a whole attack with its last card ends the round, and the opponent leads from
+        // the cards it draws.
+        t = new Table();
+        Arrange(true, "6S 7C 8D 9S 10C JD", "7S 8C 9D 10S JC QD");
+        foreach (string card in new[] { "6S", "7C", "8D", "9S", "10C", "JD" })
+            t.Do("click " + card);
+        Assert.Equal(12, CFL.done.Count);
+        Assert.Equal(6, CFL.playerCards.Count);
+        Assert.Empty(CFL.playerTable);
+        Assert.Single(CFL.enemyTable);
+        Assert.False(GL.yourTurn);
     }
 
     [Fact]
@@ -210,6 +222,15 @@ public class GameTests
         Assert.Equal("You win!", PlayOut(true, "7S", "8S AS", "click 7S", "option"));
         Assert.Equal("You lose...", PlayOut(false, "7S 9D", "6S", "click 7S"));
         Assert.Equal("Draw :)", PlayOut(false, "7S", "6S", "click 7S"));
+
+        // The click that ends the game is not taken once more as a defence with 7C, which the
+        // pointer now rests on.
+        TextWriter stderr = Console.Error;
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        Assert.Equal("You lose...", PlayOut(true, "6C 7C 8C 9C 10C JC QC KC AC", "9C", "click 8C"));
+        Console.SetError(stderr);
+        Assert.Empty(errors.ToString());
     }
 
     [Fact]
