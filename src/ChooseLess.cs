@@ -73,12 +73,11 @@ public class ChooseLess : MonoBehaviour
     {
         List<CardId> lessKozyr = new List<CardId>();
 
-        int playerLessKozyr;
-        for (playerLessKozyr = 0; playerLessKozyr < player.Count; playerLessKozyr++)
+        for (int i = 0; i < player.Count; i++)
         {
-            if (player[playerLessKozyr].cols == GL.kozyr)
+            if (player[i].cols == GL.kozyr)
             {
-                lessKozyr.Add(player[playerLessKozyr]);
+                lessKozyr.Add(player[i]);
             }
         }
 

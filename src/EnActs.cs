@@ -31,7 +31,7 @@ public class EnActs : MonoBehaviour
         if(GL.yourTurn)
         {
             CardId playerCard = CFL.playerTable[CFL.playerTable.Count - 1];
-            CardId lessCard = CL.ChooseLessCard(CFL.playerTable[CFL.playerTable.Count - 1], CFL.enemyCards);
+            CardId lessCard = CL.ChooseLessCard(playerCard, CFL.enemyCards);
             // ChooseLessCard returns the attacked card when no card beats it, so equality means
             // the enemy cannot defend.
             if(playerCard != lessCard)
@@ -65,26 +65,25 @@ public class EnActs : MonoBehaviour
                 {
                     // Collects ranks already on the table; the loop assumes playerTable and
                     // enemyTable are the same length.
-                    List<int> hisnums = new List<int>();
-                    int j;
-                    for (j = 0; j < CFL.playerTable.Count; j++)
+                    List<int> tableNums = new List<int>();
+                    for (int j = 0; j < CFL.playerTable.Count; j++)
                     {
-                        hisnums.Add(CFL.playerTable[j].nums);
-                        hisnums.Add(CFL.enemyTable[j].nums);
+                        tableNums.Add(CFL.playerTable[j].nums);
+                        tableNums.Add(CFL.enemyTable[j].nums);
                     }
 
-                    CardId bestnums = null;
+                    CardId bestCard = null;
                     // Scanning backwards keeps the last match found, which is the lowest index;
                     // the hand is sorted with trumps after non-trumps.
                     for (int i = CFL.enemyCards.Count - 1; i >= 0; i--)
                     {
-                        for (j = 0; j < hisnums.Count; j++)
+                        for (int j = 0; j < tableNums.Count; j++)
                         {
-                            if (CFL.enemyCards[i].nums == hisnums[j])
+                            if (CFL.enemyCards[i].nums == tableNums[j])
                             {
                                 if (CFL.enemyCards[i].cols != GL.kozyr)
                                 {
-                                    bestnums = CFL.enemyCards[i];
+                                    bestCard = CFL.enemyCards[i];
                                 }
                                 else
                                 {
@@ -92,7 +91,7 @@ public class EnActs : MonoBehaviour
                                     // dealt.
                                     if (CFL.kozyr.Count == 0)
                                     {
-                                        bestnums = CFL.enemyCards[i];
+                                        bestCard = CFL.enemyCards[i];
                                     }                                    
                                 }
                             }
@@ -100,13 +99,13 @@ public class EnActs : MonoBehaviour
                     }
 
                     // No card fits the table ranks, so the round is over and cards are discarded.
-                    if (bestnums == null)
+                    if (bestCard == null)
                     {
                         DIA.DoneIt();
                     }
                     else
                     {
-                        PC.ChangeListAndTransform(bestnums, CFL.enemyCards, CFL.enemyTable, GL.EnemyCards_Place, GL.EnemyTable_Place);
+                        PC.ChangeListAndTransform(bestCard, CFL.enemyCards, CFL.enemyTable, GL.EnemyCards_Place, GL.EnemyTable_Place);
                         SC.SortByPlace(CFL.enemyCards, GL.EnemyCards_Place);
                         SC.SortByPlace(CFL.enemyTable, GL.EnemyTable_Place);
 

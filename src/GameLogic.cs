@@ -119,19 +119,19 @@ public class GameLogic : MonoBehaviour
                     {
                         // After the first card, only ranks already on the table may be added.
                         bool helpful = false;
-                        List<int> list = new List<int>();
+                        List<int> tableNums = new List<int>();
                         for (int i = 0; i < CFL.playerTable.Count; i++)
                         {
-                            list.Add(CFL.playerTable[i].nums);
+                            tableNums.Add(CFL.playerTable[i].nums);
                         }
                         for (int i = 0; i < CFL.enemyTable.Count; i++)
                         {
-                            list.Add(CFL.enemyTable[i].nums);
+                            tableNums.Add(CFL.enemyTable[i].nums);
                         }
 
-                        for (int i = 0; i < list.Count; i++)
+                        for (int i = 0; i < tableNums.Count; i++)
                         {
-                            if (hit.collider.GetComponent<CardId>().nums == list[i])
+                            if (hit.collider.GetComponent<CardId>().nums == tableNums[i])
                             {
                                 helpful = true;
                             }
