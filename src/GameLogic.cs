@@ -103,11 +103,11 @@ public class GameLogic : MonoBehaviour
 
                 // A ray hit on an object without CardId throws here, because GetComponent returns
                 // null.
-                if (Physics.Raycast(ray, out hit) && hit.collider.gameObject.GetComponent<CardId>().interactable)
+                if (Physics.Raycast(ray, out hit) && hit.collider.GetComponent<CardId>().interactable)
                 {
                     if (CFL.playerTable.Count == 0)
                     {
-                        PC.ChangeListAndTransform(hit.collider.gameObject.GetComponent<CardId>(), CFL.playerCards, CFL.playerTable, PlayerCards_Place, PlayerTable_Place);
+                        PC.ChangeListAndTransform(hit.collider.GetComponent<CardId>(), CFL.playerCards, CFL.playerTable, PlayerCards_Place, PlayerTable_Place);
                         SC.SortByPlace(CFL.playerCards, PlayerCards_Place);
                         SC.SortByPlace(CFL.playerTable, PlayerTable_Place);
                         if (!addable)
@@ -139,7 +139,7 @@ public class GameLogic : MonoBehaviour
 
                         if (helpful)
                         {
-                            PC.ChangeListAndTransform(hit.collider.gameObject.GetComponent<CardId>(), CFL.playerCards, CFL.playerTable, PlayerCards_Place, PlayerTable_Place);
+                            PC.ChangeListAndTransform(hit.collider.GetComponent<CardId>(), CFL.playerCards, CFL.playerTable, PlayerCards_Place, PlayerTable_Place);
                             SC.SortByPlace(CFL.playerCards, PlayerCards_Place);
                             SC.SortByPlace(CFL.playerTable, PlayerTable_Place);
                             if (!addable)

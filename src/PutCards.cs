@@ -28,7 +28,7 @@ public class PutCards : MonoBehaviour
         // show the back.
         if (to == CFL.playerCards || to == CFL.playerTable || to == CFL.enemyTable || to == CFL.kozyr)
         {
-            Card.GetComponent<Renderer>().material = Card.GetComponent<CardId>().cardMat;
+            Card.GetComponent<Renderer>().material = Card.cardMat;
         }
         else
         {

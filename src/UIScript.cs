@@ -33,7 +33,7 @@ public class UIScript : MonoBehaviour
 
     void Awake()
     {
-        Panel.gameObject.SetActive(false);
+        Panel.SetActive(false);
         GL = GetComponent<GameLogic>();
         PC = GetComponent<PutCards>();
         CFL = GetComponent<CardsFromList>();
@@ -186,7 +186,7 @@ public class UIScript : MonoBehaviour
             // still on the table keep the game going.
             if ((CFL.playerCards.Count == 0 && CFL.playerTable.Count == 0) || (CFL.enemyCards.Count == 0 && CFL.enemyTable.Count == 0))
             {
-                Panel.gameObject.SetActive(true);
+                Panel.SetActive(true);
 
                 // Only hands are compared here, so a side with an empty hand but cards on the
                 // table can still be named the winner or reach the draw text.
