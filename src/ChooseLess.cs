@@ -104,7 +104,6 @@ public class ChooseLess : MonoBehaviour
 
             for (int i = 1; i < lessKozyr.Count; i++)
             {
-                // Strict comparison keeps the earlier card on a tie, which favours the player.
                 if (lessKozyr[i].nums > lessCard.nums)
                 {
                     lessCard = lessKozyr[i];
